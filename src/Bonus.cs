@@ -236,6 +236,7 @@ public class Bonus : MonoBehaviour
                 ballGhost = false;
                 steel = false;
                 BallManager.use.ResetCircle();
+                BallManager.use.ResetGhost();
             }
         }
         if (shot > 0)
@@ -522,7 +523,7 @@ public class Bonus : MonoBehaviour
                     timeout_colorful = 0;
                     SoundManager.PlayBonusSound("colorful");
                 }
-                else if (LevelSelect.current < 50 && !ballGhost && !blink && !steel)
+                else if (LevelSelect.current <= 50 && !ballGhost && !blink && !steel)
                 {
                     colorful = true;
                     timeout_colorful = 0;
