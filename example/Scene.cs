@@ -11,17 +11,17 @@ using UnityEngine.UI;
 public class Scene
 {
     private readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-    public readonly Bonus bonus;
-    public readonly Text info;
-    public readonly Platform platform;
-    public readonly Animator gun, shield;
-    public readonly BonusComponent[] pickups = new BonusComponent[5];
-    public readonly LiserLine liserLine;
-    public readonly Wave wave;
-    public readonly List<PoolComponent> bullets = new List<PoolComponent>();
-    public readonly SpriteRenderer[] balls = new SpriteRenderer[3], circles = new SpriteRenderer[3];
-    public readonly Collider2D[] blocks = new Collider2D[3];
-    public readonly AudioSource sound;
+    public Bonus bonus;
+    public Text info;
+    public Platform platform;
+    public Animator gun, shield;
+    public BonusComponent[] pickups = new BonusComponent[5];
+    public LiserLine liserLine;
+    public Wave wave;
+    public List<PoolComponent> bullets = new List<PoolComponent>();
+    public SpriteRenderer[] balls = new SpriteRenderer[3], circles = new SpriteRenderer[3];
+    public Collider2D[] blocks = new Collider2D[3];
+    public AudioSource sound;
 
     public Scene()
     {
