@@ -169,9 +169,9 @@ public class Bonus : MonoBehaviour
             {
                 time_b = 0;
                 bullet -= 1;
-                PoolComponent gun = Pool.GetObject("bullet05", new Vector2(Random.Range(min.x, max.x), GameControl.topCorners[2].y), Quaternion.identity);
-                gun.SetBulletColors();
-                gun.m_Rigidbody.velocity = Vector2.down * 10;
+                PoolComponent drop = Pool.GetObject("bullet05", new Vector2(Random.Range(min.x, max.x), GameControl.topCorners[2].y), Quaternion.identity);
+                drop.SetBulletColors();
+                drop.m_Rigidbody.velocity = Vector2.down * 10;
                 SoundManager.PlayBonusSound("bullet");
             }
         }
@@ -294,10 +294,10 @@ public class Bonus : MonoBehaviour
     public void Effect()
     {
         // Int Random.Range excludes its upper bound, so rand is 0..37, one case each with equal
-        // odds, and ran is 1..49. When a case's condition fails, the pickup does nothing at all:
+        // odds, and points is 1..49. When a case's condition fails, the pickup does nothing at all:
         // no text and no sound.
         int rand = Random.Range(0, 38);
-        int ran = Random.Range(1, 50);
+        int points = Random.Range(1, 50);
         switch (rand)
         {
             case 0://+10
@@ -593,14 +593,14 @@ public class Bonus : MonoBehaviour
                 }
                 break;
             case 36://UP
-                GameControl.score += ran;
-                info.text = "+" + ran;
+                GameControl.score += points;
+                info.text = "+" + points;
                 info.color = Color.white;
                 SoundManager.PlayBonusSound("coin");
                 break;
             case 37://DOWN
-                GameControl.score -= ran;
-                info.text = "-" + ran;
+                GameControl.score -= points;
+                info.text = "-" + points;
                 info.color = Color.red;
                 SoundManager.PlayBonusSound("coin");
                 break;
