@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test for each job in ../shared/JOBS.md, then the rules they rest on, each from the
+/// One test for each thing the bonus system does, then the rules they rest on, each from the
 /// example's scene. A caught case is chosen by a seed that makes Random.Range(0, 38) draw it.
 /// </summary>
 public class BonusTests
